@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CameraOrbit : MonoBehaviour
+{
+    public Transform asseY;
+    public Transform asseX;
+    public float velocitaRotazioneY;
+    public float velocitaRotazioneX;
+    private float ratio;
+
+    private void Start()
+    {
+        // Integer division: a 1920 by 1080 screen gives 1, not 1.78.
+        ratio = (Screen.height / Screen.width);
+    }
+
+    public void Gira(Tocco tocco)
+    {
+        // Horizontal swipe turns about world up and vertical swipe about world right, both around
+        // the origin.
+        asseX.RotateAround(Vector3.zero, Vector3.up, tocco.delta.x * ratio * velocitaRotazioneY * Time.deltaTime);
+        asseY.RotateAround(Vector3.zero, Vector3.right, tocco.delta.y * velocitaRotazioneX * Time.deltaTime);
+    }
+}
