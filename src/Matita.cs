@@ -57,7 +57,7 @@ public class Matita : MonoBehaviour
             Singleton<Controller>.Instance.Vibra(9);
             angoloTempera = 0;
             particelle.Play();
-            Singleton<GestoreSuoni>.Instance.Play(suoniTempera[Random.Range(0,suoniTempera.Length)],1,0.1f,1,byPass:true);
+            Singleton<GestoreSuoni>.Instance.Play(suoniTempera[Random.Range(0,suoniTempera.Length)],1,0.1f,1,waitForComplete:true);
         }
     }
 

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Pea pod: counts the pressed peas and, once all of them are down, raises them all again.
+/// </summary>
+public class GestorePisello : MonoBehaviour
+{
+    public Pisello[] piselli;
+
+    private int piselliPremuti;
+
+    public void PremiPisello()
+    {
+        piselliPremuti++;
+
+        //premuti tutti, si rialzano tutti
+        if (piselliPremuti >= piselli.Length)
+        {
+            piselliPremuti = 0;
+            for (int i = 0; i < piselli.Length; i++)
+            {
+                piselli[i].Alza();
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for Unity's audio (AudioClip, AudioSource): no sound, only the timing of playback.
+using System;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float pitch = 1f;
+        public float volume = 1f;
+        public bool loop;
+        bool playing;
+        float end;
+
+        // Plays for clip.length / |pitch| seconds of game time, for good when looping.
+        public bool isPlaying => playing && (loop || Time.time < end);
+
+        public void Play()
+        {
+            playing = clip != null;
+            if (playing) end = Time.time + clip.length / Math.Abs(pitch);
+        }
+
+        public void Stop() { playing = false; }
+    }
+}

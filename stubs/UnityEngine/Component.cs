@@ -1,0 +1,71 @@
+// Stand-in for Unity's Component, Behaviour and MonoBehaviour: lifecycle, coroutines, Invoke.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject gameObjectField;
+        public GameObject gameObject => gameObjectField;
+        public Transform transform => gameObjectField.transform;
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public bool CompareTag(string t) => gameObject.CompareTag(t);
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public Component GetComponent(Type type) => gameObject.GetComponent(type);
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
+        public void SendMessage(string methodName, object value = null) => gameObject.SendMessageInternal(methodName, value);
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+        public bool enabled
+        {
+            get => enabledField;
+            set
+            {
+                if (value == enabledField) return;
+                enabledField = value;
+                if (this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy) World.Call(mb, value ? "OnEnable" : "OnDisable");
+            }
+        }
+        public bool isActiveAndEnabled => enabledField && gameObject.activeInHierarchy;
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started;
+
+        internal void Wake()
+        {
+            if (!awoken) { awoken = true; World.behaviours.Add(this); World.Call(this, "Awake"); }
+            if (enabledField && !destroyed && gameObject.activeInHierarchy) World.Call(this, "OnEnable");
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            World.coroutines.Add(co);
+            co.Advance();
+            return co;
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in World.coroutines.ToArray()) if (co.owner == this && co.routine == routine) co.Stop();
+        }
+        public void StopAllCoroutines() => World.StopCoroutines(this);
+
+        public void Invoke(string methodName, float time)
+        {
+            World.invokes.Add((this, methodName, Time.time + time));
+        }
+
+        public static void print(object message) => Debug.Log(message);
+    }
+}
