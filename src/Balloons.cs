@@ -132,8 +132,7 @@ public class Balloons : MonoBehaviour
 
     void Colora()
     {
-        // Random.Range with ints excludes the upper bound, so the last colour is never picked.
-        colore = colori[Random.Range(0, colori.Length - 1)];
+        colore = colori[Random.Range(0, colori.Length)];
         meshPalloncino.sharedMaterial.color = colore;
         ParticleSystem.MainModule particleSettings = particelle.main;
         // Particles take the previous colour, matching the balloon that just popped, then the new

@@ -78,7 +78,7 @@ public class GestoreBubbleWrap : MonoBehaviour
 	public IEnumerator RigeneraBolle ()
 	{
 		scoppiate = 0;
-		GestoreSuoni.Instance.Play (suonoApplauso, 1, 0f, 1f);
+		GestoreSuoni.Instance.Play (suonoApplauso, 1, 0f, 1f, 1);
 		// Realtime wait, so the pause runs even with timeScale at zero.
 		yield return new WaitForSecondsRealtime (tempoRigenerazione);
 		for (int i = 0; i < bolleDaGenerare; i++) {

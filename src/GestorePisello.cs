@@ -13,14 +13,19 @@ public class GestorePisello : MonoBehaviour
     {
         piselliPremuti++;
 
-        //premuti tutti, si rialzano tutti
+        //premuti tutti, si rialzano tutti dopo i messaggi del mouse di questo frame (l'OnMouseOver che segue non ripreme l'ultimo)
         if (piselliPremuti >= piselli.Length)
         {
             piselliPremuti = 0;
-            for (int i = 0; i < piselli.Length; i++)
-            {
-                piselli[i].Alza();
-            }
+            Invoke("Alza", 0);
+        }
+    }
+
+    private void Alza()
+    {
+        for (int i = 0; i < piselli.Length; i++)
+        {
+            piselli[i].Alza();
         }
     }
 }

@@ -29,10 +29,12 @@ public class Labirinto : MonoBehaviour
     }
     private void TogliPezzi()
     {
-        // Walks pezziSotto with pezziSopra's length, so both arrays must be at least this long.
         for (int i = 0; i < pezziSopra.Length; i++)
         {
             if (pezziSopra[i].activeSelf) pezziSopra[i].SetActive(false);
+        }
+        for (int i = 0; i < pezziSotto.Length; i++)
+        {
             if (pezziSotto[i].activeSelf) pezziSotto[i].SetActive(false);
         }
     }

@@ -23,9 +23,7 @@ public class PulsanteTastiera : MonoBehaviour {
     public void Premi(ToccoV2 tocco)
     {
         //animazione della pressione, e poi riscrivi lettera
-        LeanTween.moveLocalY(pulsante, -0.125f, velocitaPressione).setEase(curvaPressione).setOnComplete(()=>{
-            isPressing = false;
-        });
+        LeanTween.moveLocalY(pulsante, -0.125f, velocitaPressione).setEase(curvaPressione);
 
         // Random.Range with ints excludes the top value, so any clip can play; the array must not
         // be empty.
@@ -36,7 +34,7 @@ public class PulsanteTastiera : MonoBehaviour {
             tastiera.Scrivi(lettera);
 
 
-        // Set after the write and cleared only when the press tween finishes.
+        // Set after the write and cleared only when the key is let go.
         isPressing = true;
 
         Controller.Instance.Vibra(5);
@@ -46,6 +44,7 @@ public class PulsanteTastiera : MonoBehaviour {
     public void Lascia(ToccoV2 tocco)
     {
         //toglie animazione pressione
+        isPressing = false;
         LeanTween.moveLocalY(pulsante,0,velocitaLascia).setEase(curvaLascia);
 
         // Release sound gets the same random pitch spread as the press sound.

@@ -42,4 +42,12 @@ static class Scena
 
     public static Vector2 Schermo(Vector3 mondo) => Cam.WorldToScreenPoint(mondo);
     public static void Tocca(int dito, Vector3 mondo) => Host.Touch(dito, Schermo(mondo));
+    public static void Tocca(int dito, float x, float y) => Tocca(dito, new Vector3(x, y, 0));
+
+    public static Transform Punto(Vector3 p = default) { var t = new GameObject("punto").transform; t.position = p; return t; }
+    public static Transform Punto(float x, float y, float z = 0) => Punto(new Vector3(x, y, z));
+    /// <summary>A Touchable with a unit BoxCollider at (x, y).</summary>
+    public static Touchable Tasto(float x, float y) { var t = Oggetto<Touchable>("tasto", new Vector3(x, y)); t.gameObject.AddComponent<BoxCollider>(); return t; }
+    public static AnimationCurve Lineare() => new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
+    public static void Vicino(Vector3 atteso, Vector3 v, float tol = 1e-3f) => Assert.True((atteso - v).magnitude < tol, atteso + " != " + v);
 }

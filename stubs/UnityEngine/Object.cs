@@ -58,7 +58,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy) continue;
                 if (go is T t) found.Add(t);
-                foreach (Component c in go.components) if (c is T tc && !(c is Behaviour b && !b.enabled)) found.Add(tc);
+                foreach (Component c in go.components) if (c is T tc) found.Add(tc);
             }
             return found.ToArray();
         }

@@ -145,7 +145,7 @@ namespace UnityEngine
             if (!isKinematic) {
                 velocity += accel * dt + dv + Physics2D.gravity * (gravityScale * dt);
                 Vector3 p = transform.position;
-                transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
+                if (velocity != Vector2.zero) transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);   // a body at rest leaves its transform alone, as Unity
                 if (angularVelocity != 0) transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, new Vector3(0, 0, 1)) * transform.rotation;
             }
             accel = dv = Vector2.zero;
