@@ -22,15 +22,18 @@ public class Touchable : MonoBehaviour
     public EventoTocco onBeginDrag = new EventoTocco();
     //il dito si alza
     public EventoTocco onRelease = new EventoTocco();
-    //un dito iniziato altrove scivola sull'oggetto
+    //un dito scivola sull'oggetto da fuori (anche uno che l'aveva premuto e ne era uscito)
     public EventoTocco onEnter = new EventoTocco();
 
     //dita seguite: fingerId -> già trascinato
     private Dictionary<int, bool> dita = new Dictionary<int, bool>();
+    //dita che erano sull'oggetto nel frame prima
+    private HashSet<int> sopra = new HashSet<int>();
 
     private void OnDisable()
     {
         dita.Clear();
+        sopra.Clear();
     }
 
     private void Update()
@@ -41,6 +44,8 @@ public class Touchable : MonoBehaviour
             Touch touch = Input.GetTouch(i);
             Tocco tocco = CreaTocco(touch, cam);
             bool fine = touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
+            bool eraSopra = sopra.Contains(touch.fingerId);
+            if (tocco.isOnGameObject && !fine) { sopra.Add(touch.fingerId); } else { sopra.Remove(touch.fingerId); }
 
             if (touch.phase == TouchPhase.Began)
             {
@@ -51,9 +56,9 @@ public class Touchable : MonoBehaviour
                     onPress.Invoke(tocco);
                 }
             }
-            else if (!fine && tocco.isOnGameObject && !dita.ContainsKey(touch.fingerId))
+            else if (!fine && tocco.isOnGameObject && !eraSopra)
             {
-                dita[touch.fingerId] = false;
+                if (!dita.ContainsKey(touch.fingerId)) { dita[touch.fingerId] = false; }
                 onEnter.Invoke(tocco);
             }
 

@@ -37,6 +37,8 @@ public class LightSwitchTest
 		Assert.Equal(new long[] { 8, 8 }, Host.Vibrations);
 		Host.StepSeconds(0.2f);
 		Scena.Vicino(new Vector3(0, 1), s.pulsante.position);
+		Scena.Tocca(0, 0, 1); Host.Step(); Drag(-1, 1);          // one drag there and back: off, then on again
+		Assert.True(s.acceso && s.scrittaPunti.text == "4");
 		Assert.Empty(Host.Exceptions);
 	}
 }
