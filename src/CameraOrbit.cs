@@ -10,8 +10,7 @@ public class CameraOrbit : MonoBehaviour
 
     private void Start()
     {
-        // Integer division: a 1920 by 1080 screen gives 1, not 1.78.
-        ratio = (Screen.height / Screen.width);
+        ratio = ((float)Screen.height / Screen.width);
     }
 
     public void Gira(Tocco tocco)

@@ -34,7 +34,7 @@ public class CameraTest
     [Fact]
     public void OrbitCamera()
     {
-        Scena.Nuova(); Host.SetScreen(1000, 2000);
+        Scena.Nuova(); Host.SetScreen(1000, 1500);
         var o = Scena.Oggetto<CameraOrbit>("Orbit");
         var start = new Vector3(0, 0, -5);
         o.asseX = Scena.Punto(start); o.asseY = Scena.Punto(start);
@@ -43,12 +43,12 @@ public class CameraTest
         sup.size = new Vector3(20, 20, 0.1f);
         sup.gameObject.AddComponent<Touchable>().onKeep.AddListener(o.Gira);
         Host.Step();
-        Host.Touch(0, new Vector2(500, 1000)); Host.Step();
-        Host.Touch(0, new Vector2(600, 1000)); Host.Step(); // 0.1 of the width: 0.1 × 2 × 6000 / 60 = 20°
-        Scena.Vicino(Quaternion.AngleAxis(20, Vector3.up) * start, o.asseX.position);
+        Host.Touch(0, new Vector2(500, 750)); Host.Step();
+        Host.Touch(0, new Vector2(600, 750)); Host.Step(); // 0.1 of the width: 0.1 × 1.5 × 6000 / 60 = 15°
+        Scena.Vicino(Quaternion.AngleAxis(15, Vector3.up) * start, o.asseX.position);
         Scena.Vicino(start, o.asseY.position);
-        Host.Touch(0, new Vector2(600, 1200)); Host.Step();
+        Host.Touch(0, new Vector2(600, 900)); Host.Step();
         Scena.Vicino(Quaternion.AngleAxis(10, Vector3.right) * start, o.asseY.position);
-        Scena.Vicino(Quaternion.AngleAxis(20, Vector3.up) * start, o.asseX.position);
+        Scena.Vicino(Quaternion.AngleAxis(15, Vector3.up) * start, o.asseX.position);
     }
 }

@@ -49,6 +49,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (!gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!"); return null; }
             var co = new Coroutine(this, routine);
             World.coroutines.Add(co);
             co.Advance();
