@@ -138,35 +138,22 @@ public static class LeanTween
         return t;
     }
 
-    public static LTDescr moveX(GameObject go, float to, float time)
+    // One axis (0 x, 1 y, 2 z) of the position, world or local.
+    static LTDescr MoveAxis(GameObject go, int i, float to, float time, bool local)
     {
         Transform tr = go.transform;
-        return Axis(go, to, time, () => tr.position.x, x => { Vector3 p = tr.position; p.x = x; tr.position = p; });
+        return Axis(go, to, time, () => (local ? tr.localPosition : tr.position)[i], a => {
+            Vector3 p = local ? tr.localPosition : tr.position;
+            p[i] = a;
+            if (local) tr.localPosition = p; else tr.position = p;
+        });
     }
 
-    public static LTDescr moveY(GameObject go, float to, float time)
-    {
-        Transform tr = go.transform;
-        return Axis(go, to, time, () => tr.position.y, y => { Vector3 p = tr.position; p.y = y; tr.position = p; });
-    }
-
-    public static LTDescr moveZ(GameObject go, float to, float time)
-    {
-        Transform tr = go.transform;
-        return Axis(go, to, time, () => tr.position.z, z => { Vector3 p = tr.position; p.z = z; tr.position = p; });
-    }
-
-    public static LTDescr moveLocalX(GameObject go, float to, float time)
-    {
-        Transform tr = go.transform;
-        return Axis(go, to, time, () => tr.localPosition.x, x => { Vector3 p = tr.localPosition; p.x = x; tr.localPosition = p; });
-    }
-
-    public static LTDescr moveLocalY(GameObject go, float to, float time)
-    {
-        Transform tr = go.transform;
-        return Axis(go, to, time, () => tr.localPosition.y, y => { Vector3 p = tr.localPosition; p.y = y; tr.localPosition = p; });
-    }
+    public static LTDescr moveX(GameObject go, float to, float time) { return MoveAxis(go, 0, to, time, false); }
+    public static LTDescr moveY(GameObject go, float to, float time) { return MoveAxis(go, 1, to, time, false); }
+    public static LTDescr moveZ(GameObject go, float to, float time) { return MoveAxis(go, 2, to, time, false); }
+    public static LTDescr moveLocalX(GameObject go, float to, float time) { return MoveAxis(go, 0, to, time, true); }
+    public static LTDescr moveLocalY(GameObject go, float to, float time) { return MoveAxis(go, 1, to, time, true); }
 
     public static LTDescr rotateX(GameObject go, float to, float time)
     {
