@@ -33,8 +33,8 @@ namespace UnityEngine
             for (int i = 0; i < 8; i++) {
                 Vector3 p = transform.TransformPoint(c + new Vector3(((i & 1) == 0 ? -0.5f : 0.5f) * s.x,
                     ((i & 2) == 0 ? -0.5f : 0.5f) * s.y, ((i & 4) == 0 ? -0.5f : 0.5f) * s.z));
-                lo = Physics.Min(lo, p);
-                hi = Physics.Max(hi, p);
+                lo = Vector3.Min(lo, p);
+                hi = Vector3.Max(hi, p);
             }
         }
 
@@ -194,8 +194,6 @@ namespace UnityEngine
             return a <= b;
         }
 
-        internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y), MathF.Min(a.z, b.z)); }
-        internal static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y), MathF.Max(a.z, b.z)); }
     }
 
     internal static partial class EngineHooks

@@ -37,8 +37,8 @@ namespace UnityEngine
             foreach (Vector2 p in local) {
                 Vector3 w = World(p);
                 w.z = 0;
-                lo = Physics.Min(lo, w);
-                hi = Physics.Max(hi, w);
+                lo = Vector3.Min(lo, w);
+                hi = Vector3.Max(hi, w);
             }
         }
     }
