@@ -4,6 +4,7 @@ using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -49,7 +50,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder;
         Material shared;
-        bool own;
+        bool own, visible;
         readonly MaterialPropertyBlock block = new MaterialPropertyBlock();
 
         public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
@@ -78,6 +79,25 @@ namespace UnityEngine
         {
             dest.floats.Clear();
             foreach (var p in block.floats) dest.floats[p.Key] = p.Value;
+        }
+
+        // After LateUpdate, as Unity renders: a renderer is visible while its object lies in front of some camera,
+        // inside its viewport; OnBecameVisible / OnBecameInvisible go to the object's scripts on each change.
+        internal static void Visibility()
+        {
+            var cameras = World.GameObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
+            foreach (GameObject g in World.GameObjects())
+                foreach (Renderer r in g.components.OfType<Renderer>().ToArray())
+                {
+                    bool now = r.enabled && g.activeInHierarchy && cameras.Any(c =>
+                    {
+                        Vector3 s = c.WorldToScreenPoint(r.transform.position);
+                        return s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
+                    });
+                    if (now == r.visible) continue;
+                    r.visible = now;
+                    g.SendMessageInternal(now ? "OnBecameVisible" : "OnBecameInvisible", null);
+                }
         }
     }
 

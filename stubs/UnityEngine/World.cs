@@ -63,6 +63,7 @@ namespace UnityEngine
                 if (Time.time >= inv.time - 1e-5f) { invokes.Remove(inv); if (!inv.mb.destroyed) Call(inv.mb, inv.method); }
             RunCoroutines(false);
             foreach (MonoBehaviour b in Live()) Call(b, "LateUpdate");
+            Renderer.Visibility();
             inEndOfFrame = true;
             RunCoroutines(true);
             inEndOfFrame = false;
