@@ -37,7 +37,7 @@ public class GestoreIngranaggi : MonoBehaviour
 
         // Total crank travel since the last click; when it passes sogliaSuono a sound and a
         // vibration fire.
-        angoliSomma += Mathf.Abs(angolo - oldAngolo);
+        angoliSomma += Mathf.Abs(Mathf.DeltaAngle(oldAngolo, angolo));
 
         // For the first 0.1 s the sum is discarded, so the jump from oldAngolo's start value of 0
         // does not click at once.

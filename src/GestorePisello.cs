@@ -13,11 +13,13 @@ public class GestorePisello : MonoBehaviour
     {
         piselliPremuti++;
 
-        //premuti tutti, si rialzano tutti dopo i messaggi del mouse di questo frame (l'OnMouseOver che segue non ripreme l'ultimo)
+        //premuti tutti, si rialzano tutti quando è atterrata anche l'ultima pallina (dopo la velocitaBullet più lunga)
         if (piselliPremuti >= piselli.Length)
         {
             piselliPremuti = 0;
-            Invoke("Alza", 0);
+            float attesa = 0;
+            for (int i = 0; i < piselli.Length; i++) attesa = Mathf.Max(attesa, piselli[i].velocitaBullet);
+            Invoke("Alza", attesa);
         }
     }
 

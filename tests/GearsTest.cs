@@ -31,6 +31,10 @@ public class GearsTest
         Assert.Equal(90f, g.ingranaggi[0].eulerAngles.z, 2);
         Assert.Equal(225f, g.ingranaggi[1].eulerAngles.z, 2);
         Assert.Equal(4, Host.Vibrations.Count);
+        Gira(340); Host.Step(); Gira(350); Host.Step(); Gira(5); Host.Step();   // across the top: 25 degrees, no click yet
+        Assert.Equal(5, Host.Vibrations.Count);
+        Gira(20); Host.Step();
+        Assert.Equal(6, Host.Vibrations.Count);
     }
 
     [Fact]

@@ -30,7 +30,15 @@ public class PeaPodTest
         Host.Lift(0); Host.Step();
         Scena.Tocca(1, new Vector3(1, 0)); Host.Step(); Host.Lift(1); Host.Step();
         Assert.Equal(3, Host.Vibrations.Count);
+        Assert.True(ps[2].premuto && ps[2].piselloBullet.position.y > 0);   // they rise once the last bullet has landed
+        Host.StepSeconds(0.2f);
         Assert.All(ps, x => Assert.True(!x.premuto && x.GetComponent<SpriteRenderer>().sprite == su && !x.piselloBullet.gameObject.activeSelf));
         Assert.Equal(0, b.position.y);
+        for (int i = 0; i < 3; i++)                                          // second round: every bullet flies from its start
+        {
+            Scena.Tocca(0, ps[i].transform.position); Host.Step(3); Host.Lift(0);
+            Assert.InRange(ps[i].piselloBullet.position.y, 0.5f, 1.5f);
+            Host.StepSeconds(0.3f);
+        }
     }
 }

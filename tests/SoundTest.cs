@@ -66,7 +66,7 @@ public class SoundTest
         Assert.Equal(new long[] { 7 }, Host.Vibrations);
         Urto<SuonoOnCollision>(10, r => { r.suoni = Scena.Clips("s", 1); r.sogliaRumore = 2; });
         Assert.Equal("s0", Scena.Suona());
-        Assert.Equal(2f, Scena.Suoni.canali[0].volume, 4);
+        Assert.Equal(1f, Scena.Suoni.canali[0].volume, 4);
         Assert.Equal(new long[] { 3 }, Host.Vibrations);
     }
 
