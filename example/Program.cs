@@ -47,23 +47,20 @@ static class Program
             ultimo[cella] = 1;
             tris.CliccaHotspot(cella);
             // The X fades in, the computer answers, its O fades in: until the board takes clicks again.
+            int vincitore = 0;
             for (int i = 0; i < 600 && (tris.cantTouch || !tris.tuoTurno); i++)
             {
                 Host.Step();
                 if (Array.Exists(tris.matrice, v => v != 0)) ultimo = (int[])tris.matrice.Clone();
+                // A win shows its line, in the colour of who won, until the board is cleared.
+                GameObject linea = Array.Find(tris.lineeVittoria, g => g.activeSelf);
+                if (linea != null) { Color c = linea.GetComponent<Image>().color; c.a = 1; vincitore = Array.IndexOf(tris.colori, c); }
             }
             Stampa(ultimo);
-            if (HaTris(ultimo, 1)) Console.WriteLine("You win! The board is cleared.");
-            else if (HaTris(ultimo, 2)) Console.WriteLine("The computer wins! The board is cleared.");
+            if (vincitore == 1) Console.WriteLine("You win! The board is cleared.");
+            else if (vincitore == 2) Console.WriteLine("The computer wins! The board is cleared.");
             else if (!Array.Exists(ultimo, v => v == 0)) Console.WriteLine("Draw! The board is cleared.");
         }
-    }
-
-    static bool HaTris(int[] m, int chi)
-    {
-        int[,] linee = { { 0, 1, 2 }, { 3, 4, 5 }, { 6, 7, 8 }, { 0, 3, 6 }, { 1, 4, 7 }, { 2, 5, 8 }, { 0, 4, 8 }, { 2, 4, 6 } };
-        for (int l = 0; l < 8; l++) if (m[linee[l, 0]] == chi && m[linee[l, 1]] == chi && m[linee[l, 2]] == chi) return true;
-        return false;
     }
 
     static void Stampa(int[] m = null)

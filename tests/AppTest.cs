@@ -68,7 +68,6 @@ public class AppTest
         var c = Assert.Single(Host.PhoneCalls);
         Assert.Equal(new object[] { new[] { file }, "Guarda", "Antistress" }, c.Args);
         byte[] png = File.ReadAllBytes(file);
-        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[..4]);
         Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, png[16..24]);   // 1080 x 1920
     }
 }

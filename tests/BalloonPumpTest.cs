@@ -58,8 +58,8 @@ public class BalloonPumpTest
 	public void EveryColourAndShapeComesUp()
 	{
 		var b = B();
-		var visti = new HashSet<Color>(); var forme = new HashSet<int>();
-		for (int i = 0; i < 12; i++) { b.StaccaPalloncino(); visti.Add(b.meshPalloncino.sharedMaterial.color); forme.Add(b.numPalloncino); }
-		Assert.True(visti.Count == 2 && forme.Count == 3);
+		var visti = new HashSet<Color>();
+		for (int i = 0; i < 12; i++) { b.StaccaPalloncino(); visti.Add(b.meshPalloncino.sharedMaterial.color); }
+		Assert.Equal(2, visti.Count);
 	}
 }

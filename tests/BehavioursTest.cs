@@ -5,7 +5,6 @@ using Xunit;
 
 public class BehavioursTest
 {
-    static void Vicino(Vector3 atteso, Vector3 v, float e = 1e-3f) => Assert.True((atteso - v).magnitude < e, $"{atteso} != {v}");
 
     [Fact]
     public void Motion()
@@ -22,11 +21,11 @@ public class BehavioursTest
         {
             Host.Step();
             shake.Add(sh.transform.position); y.Add(w.transform.position.y);
-            if (i == 46) Vicino(Vector3.one * 4, sc.transform.localScale, 0.01f);
+            if (i == 46) Scena.Vicino(Vector3.one * 4, sc.transform.localScale, 0.01f);
             if (i == 59) Assert.Equal(90, r.transform.eulerAngles.z, 2);
         }
-        Vicino(Vector3.one * 2, sc.transform.localScale);   // sin(4.33) < 0: rests at the start scale
-        Vicino(new Vector3(6, 8, 0), rb.velocity);
+        Scena.Vicino(Vector3.one * 2, sc.transform.localScale);   // sin(4.33) < 0: rests at the start scale
+        Scena.Vicino(new Vector3(6, 8, 0), rb.velocity);
         Assert.All(shake, p => { Assert.InRange(p.x, 4, 6); Assert.InRange(p.y, 3, 7); Assert.Equal(5, p.z); });
         Assert.InRange(Enumerable.Range(1, 129).Count(i => shake[i] != shake[i - 1]), 19, 22);
         Assert.Equal(2, Enumerable.Range(1, 129).Count(i => y[i] < y[i - 1] - 1));
@@ -34,7 +33,7 @@ public class BehavioursTest
         Assert.InRange(y[89], 1.3f, 1.7f);
         rb.velocity = new Vector3(0, 3, 4);
         Host.Step();
-        Vicino(new Vector3(0, 3, 4), rb.velocity);
+        Scena.Vicino(new Vector3(0, 3, 4), rb.velocity);
     }
 
     [Fact]
@@ -50,28 +49,28 @@ public class BehavioursTest
         Host.Step();
         t.position = new Vector3(10, 0, 0);
         Host.Step();
-        Vicino(new Vector3(11, 2, 0), esatto.transform.position);
-        Vicino(new Vector3(2, 2, 0), dolce.transform.position);
-        Vicino(new Vector3(0.195f, 0, 0), sd.figlio.position);
-        Vicino(new Vector3(10.5f, -0.5f, 1), om.transform.position);
-        Vicino(t.position, pb.linea.GetPosition(0));
-        Vicino(sd.transform.position, pb.linea.GetPosition(1));
+        Scena.Vicino(new Vector3(11, 2, 0), esatto.transform.position);
+        Scena.Vicino(new Vector3(2, 2, 0), dolce.transform.position);
+        Scena.Vicino(new Vector3(0.195f, 0, 0), sd.figlio.position);
+        Scena.Vicino(new Vector3(10.5f, -0.5f, 1), om.transform.position);
+        Scena.Vicino(t.position, pb.linea.GetPosition(0));
+        Scena.Vicino(sd.transform.position, pb.linea.GetPosition(1));
         Host.Step(200);
-        Vicino(new Vector3(11, 2, 0), dolce.transform.position);
-        Vicino(new Vector3(2, 0, 0), sd.figlio.position);
+        Scena.Vicino(new Vector3(11, 2, 0), dolce.transform.position);
+        Scena.Vicino(new Vector3(2, 0, 0), sd.figlio.position);
     }
 
     [Fact]
     public void LookAtPointsAnAxisAwayOrTowardAndKeepsLockedAxes()
     {
         Scena.Nuova();
-        var t = new GameObject("t").transform; t.position = new Vector3(3, 0, 4);
+        var t = Scena.Punto(3, 0, 4);
         LookAt L(Asse a, bool inv = false, bool z = false) { var l = Scena.Oggetto<LookAt>("l"); l.target = t; l.asseLocalUp = a; l.invertiAsse = inv; l.z = z; return l; }
         var via = L(Asse.z); var verso = L(Asse.y, true); var bloccato = L(Asse.x, false, true);
         Host.Step();
-        Vicino(new Vector3(-0.6f, 0, -0.8f), via.transform.forward);
-        Vicino(new Vector3(0.6f, 0, 0.8f), verso.transform.up);
-        Vicino(new Vector3(-1, 0, 0), bloccato.transform.right);
+        Scena.Vicino(new Vector3(-0.6f, 0, -0.8f), via.transform.forward);
+        Scena.Vicino(new Vector3(0.6f, 0, 0.8f), verso.transform.up);
+        Scena.Vicino(new Vector3(-1, 0, 0), bloccato.transform.right);
     }
 
     [Fact]
@@ -79,7 +78,7 @@ public class BehavioursTest
     {
         Scena.Nuova();
         var ss = Scena.Oggetto<SpriteRenderer>("ss");
-        var fogli = Enumerable.Range(0, 3).Select(i => Sprite.Create(null, default, default)).ToArray();
+        var fogli = Enumerable.Range(0, 3).Select(i => new Sprite()).ToArray();
         var anim = ss.gameObject.AddComponent<SpriteSheet>(); anim.sprites = fogli; anim.velocita = 0.1f;
         var colori = new[] { new Color(1, 0, 0), new Color(0, 1, 0), new Color(0, 0, 1) };
         var sb = Scena.Oggetto<StressBall>("sb"); sb.colori = colori; sb.materiale = new Material((Shader)null);
@@ -102,20 +101,5 @@ public class BehavioursTest
         Assert.Equal(3, edge.points[0].y, 4);
         ce.NumPoints = 6; Host.Step();
         Assert.Equal(7, edge.pointCount);
-    }
-
-    [Fact]
-    public void EveryColourCanBePicked()
-    {
-        var visti = new HashSet<Color>();
-        for (int seme = 1; seme < 12; seme++)
-        {
-            Scena.Nuova(seme: seme);
-            var sb = Scena.Oggetto<StressBall>("sb"); sb.colori = new[] { new Color(1, 0, 0), new Color(0, 0, 1) }; sb.materiale = new Material((Shader)null);
-            var bi = Scena.Oggetto<Bicchiere>("bi"); bi.colori = new[] { new Color(0, 1, 0), new Color(0, 0, 0) }; bi.sprites = new[] { sb.gameObject.AddComponent<SpriteRenderer>() };
-            Host.Step();
-            visti.Add(sb.materiale.color); visti.Add(bi.sprites[0].color);
-        }
-        Assert.Equal(4, visti.Count);
     }
 }

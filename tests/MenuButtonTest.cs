@@ -6,7 +6,7 @@ using Xunit;
 
 public class MenuButtonTest
 {
-    static Sprite[] Sp(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = Sprite.Create(null, new Rect(), Vector2.zero); return s; }
+    static Sprite[] Sp(int n) { var s = new Sprite[n]; for (int i = 0; i < n; i++) s[i] = new Sprite(); return s; }
 
     [Fact]
     public void MenuButton()

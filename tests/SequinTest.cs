@@ -5,23 +5,22 @@ using Xunit;
 
 public class SequinTest
 {
-    static Transform P(float x, float y, float z = 0) => Scena.Punto(new Vector3(x, y, z));
 
     static Sequin Make()
     {
         Scena.Nuova();
-        var p = P(0, 0, 100).gameObject;
+        var p = Scena.Punto(0, 0, 100).gameObject;
         p.AddComponent<BoxCollider>().size = Vector3.one * 0.3f;
-        var s = P(0, 10).gameObject.AddComponent<Sequin>();
+        var s = Scena.Punto(0, 10).gameObject.AddComponent<Sequin>();
         var c = s.gameObject.AddComponent<BoxCollider>(); c.isTrigger = true; c.size = new Vector3(0.4f, 0.4f, 1);
         s.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         s.myTrans = s.transform; s.prefabSequin = p; s.listaSequinToccati = new List<Transform>();
-        s.direzioneOrientatoInAlto = P(0, 0); s.direzioneOrientatoInAlto.rotation = Quaternion.Euler(90, 0, 0);
-        s.angoloAltoSx = P(-2, 2); s.angoloBassoDx = P(2, -2); s.containerSequin = P(0, 0);
+        s.direzioneOrientatoInAlto = Scena.Punto(0, 0); s.direzioneOrientatoInAlto.rotation = Quaternion.Euler(90, 0, 0);
+        s.angoloAltoSx = Scena.Punto(-2, 2); s.angoloBassoDx = Scena.Punto(2, -2); s.containerSequin = Scena.Punto(0, 0);
         s.gapTraRighe = 0.5f; s.distanzaTraFili = 0.35f; s.sogliaVibra = 0.1f;
         s.coloriCausali = new[] { new Color(1, 0, 0), new Color(0, 1, 0) }; s.materialeSequin = new Material((Shader)null);
-        s.riflesso = P(0, 0); s.riflessoSprite = s.riflesso.gameObject.AddComponent<SpriteRenderer>();
-        var sup = P(0, 0, 1).gameObject; sup.layer = 8;
+        s.riflesso = Scena.Punto(0, 0); s.riflessoSprite = s.riflesso.gameObject.AddComponent<SpriteRenderer>();
+        var sup = Scena.Punto(0, 0, 1).gameObject; sup.layer = 8;
         sup.AddComponent<BoxCollider>().size = new Vector3(20, 20, 0.1f);
         var t = sup.AddComponent<Touchable>(); t.layerMask = 1 << 8;
         t.onPress.AddListener(s.OnPress); t.onKeep.AddListener(s.Tocca); t.onRelease.AddListener(s.FinisciTratto);

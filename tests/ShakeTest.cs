@@ -10,7 +10,6 @@ public class ShakeTest
         Host.Acceleration = new Vector3(0, 0, -1); Host.Step();
     }
 
-    static Transform T(string nome, float x, float y) { var t = new GameObject(nome).transform; t.position = new Vector3(x, y); return t; }
 
     [Fact]
     public void CupAndBall()
@@ -20,8 +19,8 @@ public class ShakeTest
         var g = Scena.Oggetto<GestoreCestinismo>("bicchiere", new Vector3(3, 0));
         g.gameObject.AddComponent<BoxCollider>().isTrigger = true;
         g.bicchiere = g.transform;
-        g.posizioni = new[] { T("a", 3, 0), T("b", -3, 2) };
-        g.posPallinaIniziale = T("via", 0, -4);
+        g.posizioni = new[] { Scena.Punto(3, 0), Scena.Punto(-3, 2) };
+        g.posPallinaIniziale = Scena.Punto(0, -4);
         g.scritta = Scena.Oggetto<TextMesh>("punti");
         g.suonoVittoria = Scena.Clip("vittoria");
         g.potenzaShake = 5;
@@ -67,10 +66,10 @@ public class ShakeTest
         m.risposte = new[] { "Si", "No", "Forse" };
         m.scrittaRisposta = Scena.Oggetto<TextMesh>("risposta");
         m.suonoCassa = Scena.Oggetto<AudioSource>("cassa");
-        m.telecamera = T("cam", 0, 0);
+        m.telecamera = Scena.Punto(0, 0);
         m.suonoAppari = Scena.Clip("appari", 5);
         m.scrittaTutorial = new GameObject("tutorial");
-        m.pernoDelPerno = T("perno", 0, 0);
+        m.pernoDelPerno = Scena.Punto(0, 0);
         var copri = m.spriteRisposta = Scena.Oggetto<SpriteRenderer>("copri");
         Host.Step();
         Scossa(3);

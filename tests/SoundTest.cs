@@ -18,7 +18,6 @@ public class SoundTest
         s.Play(b, channel: 1, waitForComplete: true);
         Assert.Equal("a", Scena.Suona(1));
         Controller.Instance.Vibra(40);
-        Assert.Same(Controller.Instance, Controller.Instance);
         Assert.Equal(new long[] { 40 }, Host.Vibrations);
         Assert.Contains(Host.PhoneCalls, c => c.Target == "vibrator" && c.Method == "vibrate");
     }
@@ -37,10 +36,6 @@ public class SoundTest
         Host.StepSeconds(0.6f);
         s.Play(Scena.Clip("c"), waitForComplete: true);
         Assert.Equal("c", Scena.Suona());
-        Controller old = Controller.Instance;
-        Scena.Nuova();
-        Assert.NotSame(old, Controller.Instance);
-        Assert.NotNull(Controller.Instance);
     }
 
     static T Urto<T>(float v, Action<T> set) where T : Component

@@ -3,7 +3,6 @@ using Xunit;
 
 public class TiltTest
 {
-    static void Near(Vector3 a, Vector3 b) => Assert.True((a - b).magnitude < 1e-3f, a + " != " + b);
     static readonly Vector3 Piatto = new Vector3(0, 0, -1), Scossa = new Vector3(0, 0, -4);
 
     static Rigidbody2D[] Palle(bool soloX)
@@ -47,7 +46,7 @@ public class TiltTest
         Assert.Equal(Vector2.zero, r[0].velocity);
         Host.Acceleration = new Vector3(0.1f, -0.3f, -0.95f);
         Host.Step();
-        Near(new Vector2(7, -21) / 60, r[0].velocity);
+        Scena.Vicino(new Vector2(7, -21) / 60, r[0].velocity);
         Assert.Empty(Host.Vibrations);
     }
 
@@ -57,16 +56,16 @@ public class TiltTest
         Scena.Nuova();
         Scena.Oggetto<GravitySetter>("gs").vettoreGravita = new Vector3(0, -20, 0);
         Host.Step();
-        Near(new Vector3(0, -20, 0), Physics.gravity);
+        Scena.Vicino(new Vector3(0, -20, 0), Physics.gravity);
         Scena.Oggetto<AccelerometroGravita>("ag").modificatoreGravita = 10;
         Scena.Oggetto<GestoreBamboo>("gb").gravita = 10;
         Host.Acceleration = new Vector3(0.5f, -0.8f, -0.3f);
         Host.Step();
-        Near(new Vector3(5, -8, 0), Physics.gravity);
-        Near(new Vector2(5, -9.5f), Physics2D.gravity);
+        Scena.Vicino(new Vector3(5, -8, 0), Physics.gravity);
+        Scena.Vicino(new Vector2(5, -9.5f), Physics2D.gravity);
         Host.Acceleration = new Vector3(0.05f, -0.08f, -1);
         Host.Step();
-        Near(new Vector2(5, -9.5f), Physics2D.gravity);
+        Scena.Vicino(new Vector2(5, -9.5f), Physics2D.gravity);
 
         var canna = Scena.Oggetto<CannaBamboo>("canna");
         canna.sogliaRumore = 2; canna.suono = Scena.Clip("clack");
@@ -89,7 +88,7 @@ public class TiltTest
         var v = Scena.Oggetto<AccelerometroValore>("av");
         var ruota = v.rotazioneScript = Scena.Oggetto<Rotazione>("ruota");
         v.velocitaLerp = 10; v.startVelocity = 20; v.velocitaTransizione = 5;
-        v.listaSprite = new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) };
+        v.listaSprite = new[] { new Sprite(), new Sprite() };
         SpriteRenderer f = v.forward = Scena.Oggetto<SpriteRenderer>("f"), b = v.backward = Scena.Oggetto<SpriteRenderer>("b");
         Host.Acceleration = new Vector3(0.5f, 0, -0.8f);
         Host.Step(60);
@@ -131,7 +130,7 @@ public class TiltTest
         Assert.Equal(72f, perno.eulerAngles.x, 2);
         Host.StepSeconds(3);
         Vector3 d = new Vector3(0, -0.8f, -0.5f).normalized;
-        Near(d, perno.forward);
+        Scena.Vicino(d, perno.forward);
         Assert.Equal(342f, cam.localEulerAngles.z, 1);
 
         Scena.Nuova(false);

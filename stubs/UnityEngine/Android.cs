@@ -1,9 +1,8 @@
 // Stand-in for Unity's Android bridge (AndroidJavaObject, AndroidJavaClass): no Java, every method call is recorded for the host.
-using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         // The class name, or the name of the field or service it was got from ("currentActivity", "vibrator").
         internal readonly string name;
@@ -22,7 +21,6 @@ namespace UnityEngine
 
         static T Result<T>(string name) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default;
 
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -17,15 +17,14 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float pitch = 1f;
-        public bool loop;
         bool playing;
         float end, vol = 1f;
 
         // Kept within 0..1, as Unity does.
         public float volume { get => vol; set => vol = Mathf.Clamp01(value); }
 
-        // Plays for clip.length / |pitch| seconds of game time, for good when looping.
-        public bool isPlaying => playing && (loop || Time.time < end);
+        // Plays for clip.length / |pitch| seconds of game time.
+        public bool isPlaying => playing && Time.time < end;
 
         public void Play()
         {

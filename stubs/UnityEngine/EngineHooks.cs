@@ -6,9 +6,8 @@ namespace UnityEngine
         static partial void PhysicsStep(float dt);
         static partial void MouseMessages();
         static partial void ResetPhysics();
-        static partial void ResetMedia();
 
         internal static void Physics(float dt) { PhysicsStep(dt); MouseMessages(); }
-        internal static void Reset() { ResetPhysics(); ResetMedia(); }
+        internal static void Reset() { ResetPhysics(); }
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, B = 98 }
+    public enum KeyCode { B = 98 }
 
     public struct Touch
     {
@@ -38,7 +38,6 @@ namespace UnityEngine
         public static Vector3 acceleration { get; internal set; }
         public static Compass compass { get; internal set; } = new Compass();
         public static Gyroscope gyro { get; internal set; } = new Gyroscope();
-        public static Touch[] touches => (Touch[])current.Clone();
         public static int touchCount => current.Length;
         public static Touch GetTouch(int index) => current[index];
 

@@ -17,26 +17,18 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
 
-        public string url { get; }
-        public string text { get; private set; } = "";
-        public string error { get; private set; }
-        public bool isDone => done;
         public override bool keepWaiting => !done;
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
-            Post(form);
+            Post(url, form);
         }
 
-        async void Post(WWWForm form)
+        async void Post(string url, WWWForm form)
         {
             try {
-                var response = await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                text = await response.Content.ReadAsStringAsync();
-                if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-            } catch (Exception e) {
-                error = e.Message;
+                await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
+            } catch (Exception) {
             }
             done = true;
         }

@@ -30,11 +30,8 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => o != null;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, null, null, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, position, rotation, parent);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t)
@@ -64,7 +61,7 @@ namespace UnityEngine
         }
 
         // Clones the whole hierarchy of the original; references into it are remapped to the clones.
-        static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject root = original as GameObject ?? (original as Component)?.gameObject;
@@ -75,9 +72,8 @@ namespace UnityEngine
             copy.name = root.name + "(Clone)";
             foreach (var (from, to) in pending) CopyFields(from, to, map);
             Transform t = copy.transform;
-            if (parent != null) t.SetParent(parent, position.HasValue);
             if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
-            else if (parent == null) { t.position = root.transform.position; t.rotation = root.transform.rotation; }
+            else { t.position = root.transform.position; t.rotation = root.transform.rotation; }
             if (copy.activeInHierarchy) copy.Activate(true, false);
             return (Object)map[original];
         }

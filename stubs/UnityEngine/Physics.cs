@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
 
     public class Collider : Component
     {
@@ -152,11 +152,8 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(Collider other, Vector3 relativeVelocity) { collider = other; this.relativeVelocity = relativeVelocity; }
+        internal Collision(Vector3 relativeVelocity) { this.relativeVelocity = relativeVelocity; }
         public Vector3 relativeVelocity { get; }
-        public Collider collider { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics
@@ -259,11 +256,11 @@ namespace UnityEngine
                             a.c.gameObject.SendMessageInternal("OnTriggerEnter" + sfx, b.c);
                             b.c.gameObject.SendMessageInternal("OnTriggerEnter" + sfx, a.c);
                         } else if (sfx == "") {
-                            a.c.gameObject.SendMessageInternal("OnCollisionEnter", new Collision((Collider)b.c, b.v - a.v));
-                            b.c.gameObject.SendMessageInternal("OnCollisionEnter", new Collision((Collider)a.c, a.v - b.v));
+                            a.c.gameObject.SendMessageInternal("OnCollisionEnter", new Collision(b.v - a.v));
+                            b.c.gameObject.SendMessageInternal("OnCollisionEnter", new Collision(a.v - b.v));
                         } else {
-                            a.c.gameObject.SendMessageInternal("OnCollisionEnter2D", new Collision2D((Collider2D)b.c, new Vector2(b.v.x - a.v.x, b.v.y - a.v.y)));
-                            b.c.gameObject.SendMessageInternal("OnCollisionEnter2D", new Collision2D((Collider2D)a.c, new Vector2(a.v.x - b.v.x, a.v.y - b.v.y)));
+                            a.c.gameObject.SendMessageInternal("OnCollisionEnter2D", new Collision2D(new Vector2(b.v.x - a.v.x, b.v.y - a.v.y)));
+                            b.c.gameObject.SendMessageInternal("OnCollisionEnter2D", new Collision2D(new Vector2(a.v.x - b.v.x, a.v.y - b.v.y)));
                         }
                     } else if (!over && pairs.Remove(key) && trigger) {
                         a.c.gameObject.SendMessageInternal("OnTriggerExit" + sfx, b.c);

@@ -1,6 +1,5 @@
 // Stand-in for Unity's 2D physics (UnityEngine.Physics2D, 2D colliders, Rigidbody2D, joints, effectors): plain, no solver.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -156,17 +155,14 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; set; }
-        public Vector2 point { get; set; }
         public float distance { get; set; }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     public class Collision2D
     {
-        internal Collision2D(Collider2D other, Vector2 relativeVelocity) { collider = other; this.relativeVelocity = relativeVelocity; }
+        internal Collision2D(Vector2 relativeVelocity) { this.relativeVelocity = relativeVelocity; }
         public Vector2 relativeVelocity { get; }
-        public Collider2D collider { get; }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 
     public struct JointMotor2D
@@ -202,7 +198,7 @@ namespace UnityEngine
             RaycastHit2D hit = default;
             foreach (Collider2D c in Physics.Colliders<Collider2D>(layerMask))
                 if (c.Cast(origin, d, out float t) && t <= distance && (hit.collider == null || t < hit.distance))
-                    hit = new RaycastHit2D { collider = c, point = origin + d * t, distance = t };
+                    hit = new RaycastHit2D { collider = c, distance = t };
             return hit;
         }
     }

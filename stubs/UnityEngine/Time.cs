@@ -8,7 +8,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
         public static float deltaTime => frame * timeScale;
-        public static float fixedDeltaTime => frame;
         public static float unscaledDeltaTime => frame;
         public static float time => (float)timeDouble;
         public static float unscaledTime => (float)unscaledDouble;
