@@ -11,6 +11,13 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        // The T on this object, else on its nearest parent that has one.
+        internal T InParents<T>() where T : Component
+        {
+            for (Transform t = transform; t != null; t = t.parent) { T c = t.GetComponent<T>(); if (c != null) return c; }
+            return null;
+        }
     }
 
     public class Behaviour : Component

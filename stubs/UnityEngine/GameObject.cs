@@ -60,7 +60,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (Type req in new[] { r.m_Type0, r.m_Type1 })
                     if (req != null && GetComponent(req) == null) AddComponent(req);
             if (type == typeof(RectTransform)) return ReplaceTransform();
             var c = (Component)Activator.CreateInstance(type, true);

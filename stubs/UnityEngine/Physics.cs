@@ -11,15 +11,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
-        public Rigidbody attachedRigidbody {
-            get {
-                for (Transform t = transform; t != null; t = t.parent) {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null) return rb;
-                }
-                return null;
-            }
-        }
+        public Rigidbody attachedRigidbody => InParents<Rigidbody>();
 
         // The local box of a box or mesh collider (a unit cube by default).
         internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.one; }

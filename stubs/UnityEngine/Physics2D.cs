@@ -10,15 +10,7 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
 
-        public Rigidbody2D attachedRigidbody {
-            get {
-                for (Transform t = transform; t != null; t = t.parent) {
-                    Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
-                    if (rb != null) return rb;
-                }
-                return null;
-            }
-        }
+        public Rigidbody2D attachedRigidbody => InParents<Rigidbody2D>();
 
         internal virtual bool Contains(Vector2 p) { return false; }
         // Distance along a unit direction to the collider; a start inside hits at 0.

@@ -82,7 +82,7 @@ namespace UnityEngine
         // inside its viewport; OnBecameVisible / OnBecameInvisible go to the object's scripts on each change.
         internal static void Visibility()
         {
-            var cameras = World.GameObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.enabled).ToList();
+            var cameras = FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
             foreach (GameObject g in World.GameObjects())
                 foreach (Renderer r in g.components.OfType<Renderer>().ToArray())
                 {
@@ -184,8 +184,8 @@ namespace UnityEngine
                 if (vertices.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
                 Vector3 min = vertices[0], max = vertices[0];
                 foreach (var v in vertices) {
-                    min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-                    max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
+                    min = Vector3.Min(min, v);
+                    max = Vector3.Max(max, v);
                 }
                 return new Bounds((min + max) / 2f, max - min);
             }
