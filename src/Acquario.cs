@@ -88,8 +88,14 @@ public class Acquario : MonoBehaviour
             inputPosition = new Vector3(fingerTouch.position.x, fingerTouch.position.y, 0);
         }
             
-        else 
+        else
+        {
+            // A press or lift that other fingers hid is not carried over; feeding ends once every
+            // finger is up.
             inputOn = false;
+            inputGiu = false;
+            inputSu = Input.touchCount == 0;
+        }
             
         
 
@@ -149,6 +155,9 @@ public class Acquario : MonoBehaviour
         {
             isFeeding = false;
             ciboParticle.Stop();
+            // The patrol tweens paused by Mangia go on.
+            for (int i = 0; i < pesci.Length; i++)
+                LeanTween.resume(pesci[i]);
         }
 
 
@@ -165,7 +174,9 @@ public class Acquario : MonoBehaviour
     {
 
         // The target is ±|limiteDx.x|, so the patrol is symmetric around x = 0. The duration is
-        // velocitaPesci, so larger values mean slower fish.
+        // velocitaPesci, so larger values mean slower fish. A tween left paused by Mangia is
+        // dropped.
+        LeanTween.cancel(pesci[numeroPesce]);
         LeanTween.moveX(pesci[numeroPesce], Mathf.Abs(limiteDx.position.x) * direzione, velocitaPesci[numeroPesce]);
         yield return new WaitForSeconds(velocitaPesci[numeroPesce]);
         CambiaScala(numeroPesce, direzione);
@@ -183,14 +194,16 @@ public class Acquario : MonoBehaviour
 
         float distDaPercorrere = Mathf.Abs(pesci[numeroPesce].transform.position.x - limiteDx.position.x);
 
-        if (Mathf.Abs(pesci[numeroPesce].transform.position.x - limiteDx.position.x) < distDaPercorrere)
-            distDaPercorrere = Mathf.Abs(pesci[numeroPesce].transform.position.x - limiteDx.position.x);
+        // The farther of the two limits, so a fish standing on a limit does not take forever.
+        if (Mathf.Abs(pesci[numeroPesce].transform.position.x - limiteSx.position.x) > distDaPercorrere)
+            distDaPercorrere = Mathf.Abs(pesci[numeroPesce].transform.position.x - limiteSx.position.x);
 
         // la calibrazione delle posizzioni dei limiti è a 15 sx e 10 dx
         if (pesci[numeroPesce].transform.position.x < pos)
         {
             CambiaScala(numeroPesce, 1);
-            // Duration is 3 / distance. For example, a fish 6 units from limiteDx flees in 0.5 s.
+            // Duration is 3 / distance. For example, a fish 6 units from the farther limit flees in
+            // 0.5 s.
             LeanTween.moveX(pesci[numeroPesce], limiteSx.position.x, 3f / Mathf.Abs(distDaPercorrere));
             yield return new WaitForSeconds(3f / Mathf.Abs(distDaPercorrere));
             coroutinePesce[numeroPesce] = StartCoroutine(Cammina(numeroPesce, -1));

@@ -110,8 +110,8 @@ public class Balloons : MonoBehaviour
         valorePalloncino += gonfiaggio;
         if(valorePalloncino >= 100)
         {
-            StaccaPalloncino();
             valorePalloncino = 100;
+            StaccaPalloncino();
         }
     }
 

@@ -17,12 +17,12 @@ public class Fader : MonoBehaviour
     }
 
     IEnumerator FadeOut() {
+        float inizio = Time.time;
         while (faderGroup.alpha != 0)
         {
-            // Time.time counts from startup, not from the start of the fade. With velocita 1,
-            // alpha is 0.4 at 0.6 seconds and reaches 0 at 1 second. Lerp clamps its input, so the
-            // loop ends.
-            faderGroup.alpha = Mathf.Lerp(1.0f, 0.0f, Time.time * velocita);
+            // Counted from the start of the fade. With velocita 1, alpha is 0.4 after 0.6 seconds
+            // and reaches 0 after 1 second. Lerp clamps its input, so the loop ends.
+            faderGroup.alpha = Mathf.Lerp(1.0f, 0.0f, (Time.time - inizio) * velocita);
             yield return new WaitForSeconds(0.016f);
         }
         this.gameObject.SetActive(false);

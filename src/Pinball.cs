@@ -136,7 +136,7 @@ public class Pinball : MonoBehaviour {
             braccio = braccioSx;
         }
 
-        var motor = braccioSx.motor;
+        var motor = braccio.motor;
         if(tipoBraccio == Braccio.Dx){
             // Right flipper gets the opposite sign so the two flippers swing mirrored.
             motor.motorSpeed = -potenzaAlzata;
@@ -157,7 +157,7 @@ public class Pinball : MonoBehaviour {
         }
 
 
-        var motor = braccioSx.motor;
+        var motor = braccio.motor;
         if(tipoBraccio == Braccio.Dx){
             motor.motorSpeed = -potenzaRitorno;
         }else{

@@ -88,8 +88,8 @@ public class SassiZen : MonoBehaviour
     int oldRandomPietra = -1;
     public void EntraPietra()
     {
-        // At most numeroSassi - 1 stones ever come in; with 10 that is 9.
-        if (pietreMesse >= numeroSassi - 1) { return; }
+        // At most numeroSassi stones ever come in.
+        if (pietreMesse >= numeroSassi) { return; }
         sassi[pietreMesse].transform.position = posizionePietraCielo.position;
 
         sassi[pietreMesse].transform.localScale = Vector3.zero;
@@ -156,7 +156,7 @@ public class SassiZen : MonoBehaviour
     {
         if (pietraPresa && dragIniziato)
         {
-            if (GarvedexFramework.AzzeraAsse(tocco.posizioneWorld - pietraPresa.myRigid.position, Asse.z).magnitude > 0.1)
+            if (GarvedexFramework.AzzeraAsse(tocco.posizioneWorld - offsetTocco - pietraPresa.myRigid.position, Asse.z).magnitude > 0.1)
             {
                 // Speed grows with distance to the target point; with potenzaDrag 2, a one-unit
                 // gap gives 2 units per second.
@@ -164,7 +164,7 @@ public class SassiZen : MonoBehaviour
             }
             else
             {
-                // Close to the finger the stone slows by 5% each call instead of shaking around.
+                // Close to its target point the stone slows by 5% each call instead of shaking around.
                 pietraPresa.myRigid.velocity *= 0.95f;
             }
 

@@ -214,7 +214,7 @@ public class Sequin : MonoBehaviour {
 			// The old position matches the new one, so the first fixed step after a press sees no
 			// movement and flips nothing.
 			oldTransPosition = GarvedexFramework.AzzeraAsse(tocco.posizioneWorld, Asse.z);
-			wantedPos = tocco.posizioneWorld;
+			wantedPos = GarvedexFramework.AzzeraAsse(tocco.posizioneWorld, Asse.z);
 			isTouching = true;
 		}
 
@@ -230,8 +230,8 @@ public class Sequin : MonoBehaviour {
 		IEnumerator FinisciTrattoCoroutine (Vector3 pos) {
 			float distance = 1000;
 			// After release the trigger keeps travelling toward the release point, flipping what
-			// it crosses, until it is within 1 unit on x and y.
-			while (distance > 1f) {
+			// it crosses, until it is within 1 unit on x and y or a new press takes it.
+			while (distance > 1f && !isTouching) {
 				distance = Vector3.Distance (GarvedexFramework.AzzeraAsse(myTrans.position, Asse.z), GarvedexFramework.AzzeraAsse(pos, Asse.z));
 				if (Vector3.Distance(myTrans.position,pos) < diametroTrigger) {
 					myTrans.position = Vector3.Lerp (myTrans.position, pos, Time.deltaTime * velocitaFinisciTratto);

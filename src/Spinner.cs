@@ -74,6 +74,7 @@ public class Spinner : MonoBehaviour
                     // growing towards right, used as the drag reference.
                     angoloIniziale = Angle360(Vector3.up, posToccoStart - spinner.position, Vector3.right);
                     angoloLastFrame = angoloIniziale;
+                    angoloCorrente = angoloIniziale;
                 }
                 else
                 {
@@ -120,6 +121,13 @@ public class Spinner : MonoBehaviour
             }
         }
 
+        // A tap let go before the hold threshold does not carry over to the next touch.
+        if (inputSu)
+        {
+            toccato = false;
+            timerToccato = 0;
+        }
+
         if(inputSu && premuto)
         { 
             premuto = false;
@@ -154,7 +162,7 @@ public class Spinner : MonoBehaviour
         }
 
         // Stored after any drag so the next frame's delta is measured from here; while not
-        // dragging it keeps the last dragged angle.
+        // dragging it keeps the last dragged or touched angle.
         angoloLastFrame = angoloCorrente;
 
         // Volume is 1 at the clamp speed and falls to 0 as the wheel stops; clampInerzia must be

@@ -54,9 +54,10 @@ public class StretchBall : MonoBehaviour
             else
             {
                 // Inside the return radius the velocity is damped; outside it the ball is stopped
-                // and eased back to the world origin, ending the flight.
+                // and eased back to the world origin. Either way the flight ends.
                 if (Vector3.Distance(pallaContainer.position, centro.position) < distanzaRitorno)
                 {
+                    isFliyng = false;
                     pallaContainerRigid.velocity = Vector3.Lerp(pallaContainerRigid.velocity, Vector3.zero, Time.deltaTime * potenzaFrizione);
                 }
                 else
@@ -208,7 +209,7 @@ public class StretchBall : MonoBehaviour
                 toccoOn_0 = false;
             }
 
-            if (toccoOn_1)
+            if (toccoOn_1 && allungamento > 0.5)
             {
                 float f = allungamento * 30;
                 if (f > maxVelocita)

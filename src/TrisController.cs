@@ -365,6 +365,8 @@ public class TrisController : MonoBehaviour
 
         for(int a = 0; a <9; a++)
         {
+            // A fade still running (the last X of a draw) no longer hands the turn over.
+            LeanTween.cancel(xObj[a]);
             xObj[a].SetActive(false);
             oObj[a].SetActive(false);
             matrice[a] = 0;

@@ -111,16 +111,23 @@ public class ZenGarden : MonoBehaviour {
                 AumentaIncremento();
                 rastrello.position = new Vector3(rastrello.position.x, rastrello.position.y, rastrelloStartPosition.z + incremento.z);
                 struttura.position = new Vector3(struttura.position.x, struttura.position.y, strutturaStartPosition.z + incremento.z);
+                posizioneOld = rastrello.position;
                 ditaObj[0].position = teleCamera.ScreenToWorldPoint(new Vector3(touch1.position.x, touch1.position.y, 0));
                 ditaObj[0].position = new Vector3(ditaObj[0].position.x, ditaObj[0].position.y, incremento.z);
             }
 
             // Only a touch that started a trail may end one; a touch that began on the rake never
             // set the flag.
-            if (touch1.phase == TouchPhase.Ended && tocco1isDown == true)
+            if ((touch1.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Canceled) && tocco1isDown == true)
             {
                 nuovaScia.transform.SetParent(transform);
                 tocco1isDown = false;
+            }
+            // After the first finger has lifted, the second one is the only touch, at index 0.
+            else if ((touch1.phase == TouchPhase.Ended || touch1.phase == TouchPhase.Canceled) && tocco2isDown == true && Input.touchCount == 1)
+            {
+                nuovaScia1.transform.SetParent(transform);
+                tocco2isDown = false;
             }
         }
 
@@ -151,11 +158,12 @@ public class ZenGarden : MonoBehaviour {
                 AumentaIncremento();
                 rastrello.position = new Vector3(rastrello.position.x, rastrello.position.y, rastrelloStartPosition.z + incremento.z);
                 struttura.position = new Vector3(struttura.position.x, struttura.position.y, strutturaStartPosition.z + incremento.z);
+                posizioneOld = rastrello.position;
                 ditaObj[1].position = teleCamera.ScreenToWorldPoint(new Vector3(touch2.position.x, touch2.position.y, 0));
                 ditaObj[1].position = new Vector3(ditaObj[1].position.x, ditaObj[1].position.y, incremento.z);
             }
 
-            if (touch2.phase == TouchPhase.Ended && tocco2isDown == true)
+            if ((touch2.phase == TouchPhase.Ended || touch2.phase == TouchPhase.Canceled) && tocco2isDown == true)
             {
                 nuovaScia1.transform.SetParent(transform);
                 tocco2isDown = false;

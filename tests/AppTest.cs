@@ -21,7 +21,7 @@ public class AppTest
         Host.StepSeconds(0.2f);
         Assert.True(menu == null && Camera.main == null);
         Assert.Equal(Vector3.one, f.fader.localScale);
-        Host.StepSeconds(0.3f);
+        Host.StepSeconds(0.8f);
         Assert.InRange(f.faderGroup.alpha, 0.3f, 0.5f);
         Assert.True(f.gameObject.activeSelf);
         Host.StepSeconds(0.5f);

@@ -37,6 +37,8 @@ public class AquariumTest
 		Assert.True(p0.localScale.x < 0);
 		for (int i = 0; i < 90 && p0.localScale.x < 0; i++) Host.Step();
 		Assert.Equal(2, p0.position.x, 3);
+		Scena.Tocca(0, 1.5f, 1); Host.Step(); Host.Lift(0); Host.StepSeconds(1); // a fish on the right limit flees too
+		Assert.False(a.isFleeing[0]);
 
 		Scena.Tocca(0, 0, -4); Host.Step(); Scena.Tocca(0, 0.5f, -4); Host.Step(10);
 		Assert.True(cibo.isPlaying);
@@ -47,6 +49,8 @@ public class AquariumTest
 		Assert.True(p1.localScale.x > 0 && p0.localScale.x > 0);
 		Host.Lift(0); Host.Step();
 		Assert.False(cibo.isPlaying);
+		Host.Step(5);
+		Assert.NotEqual(x, p1.position.x); // the patrol goes on
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -39,6 +39,8 @@ public class BalloonPumpTest
 		for (int i = 0; i < 600 && b.scrittaPunti.text == null; i++) Host.Step();
 		Assert.True(b.scrittaPunti.text == "1" && Scena.Suona(1) == "boom" && b.particelle.isPlaying && W(b) < 5);
 		Assert.Equal(new long[] { 4, 4, 15 }, Host.Vibrations);
+		b.GonfiaPalloncino(); Host.Step();
+		Assert.Equal("2", b.scrittaPunti.text); // one pop, not two
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -41,6 +41,16 @@ public class FidgetSpinnerTest
 		Assert.Equal(0, s.angoloInerzia);
 		Assert.Equal(z, s.spinner.eulerAngles.z, 3);
 		Assert.Equal(n, Host.Vibrations.Count);
+
+		void Gira() { for (int a = 0; a <= 100; a += 20) { Scena.Tocca(0, Quaternion.Euler(0, 0, -a) * Vector3.up * 1.5f); if (a == 100) Host.Lift(0); Host.Step(); } }
+		Host.Lift(0); Host.Step(); Gira(); Host.Step();
+		Scena.Tocca(0, 1, 0); Host.Step(); Host.Lift(0); Host.Step(); // a quick tap on the fast wheel is forgotten
+		Scena.Tocca(0, 3, 3); Host.StepSeconds(1.2f);
+		Assert.True(s.angoloInerzia > 10);
+		Host.Lift(0); Host.Step(); Scena.Tocca(0, 0, 1.5f);
+		float prima = 0;
+		for (int i = 0; i < 90 && s.angoloInerzia != 0; i++) { prima = s.spinner.eulerAngles.z; Host.Step(); }
+		Assert.Equal(0, Mathf.DeltaAngle(prima, s.spinner.eulerAngles.z), 1); // held past the threshold: taken with no jump
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -55,11 +55,16 @@ public class StretchBallTest
         Assert.True(b.textureDorme == Faccia(b) && b.myAudio.volume == 0); // 0.375: not scared
         Host.Lift(0); Host.Step(2);
         Assert.True(!b.isFliyng && V(b) == Vector3.zero);
+        Scena.Tocca(0, -0.2f, 0); Scena.Tocca(1, 0.2f, 0); Host.Step(2); Host.Lift(1); Host.Step(); // a small squeeze
+        Assert.True(!b.isFliyng && V(b) == Vector3.zero);
+        Host.Lift(0); Host.Step();
         Scena.Tocca(0, 0.3f, 0); Host.Step();
         Scena.Tocca(0, 0, 0.96f); Host.Step();
         Host.Lift(0); Host.Step();
         Assert.Equal(18f, V(b).magnitude, 2); // 30 × 0.6, under the cap
         Scena.Tocca(0, b.pallaContainer.position); Host.Step(2);
         Assert.True(!b.toccoOn_0 && b.allungamento == 0);
+        Host.Lift(0); b.distanzaRitorno = 20; Host.StepSeconds(1);
+        Assert.False(b.isFliyng); // the timer ended inside the return radius
     }
 }

@@ -56,5 +56,7 @@ public class TrisTest
         t.CliccaHotspot(8);
         Assert.Equal(new int[9], t.matrice);
         Assert.Equal("tris1", Scena.Suona(1));
+        Host.StepSeconds(1);
+        Assert.Equal(new int[9], t.matrice); // the player still moves first
     }
 }

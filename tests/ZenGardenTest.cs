@@ -40,7 +40,7 @@ public class ZenGardenTest
         Assert.Equal(Vector3.zero, z.ditaObj[0].GetChild(0).localPosition); // the trail follows the finger
         Host.Lift(0); Host.Step();
         Assert.True(z.ditaObj[0].childCount == 0 && z.transform.childCount == 1); // and stays in the sand
-        Scena.Tocca(0, -1, -1); Host.Step();
+        Scena.Tocca(0, -1, -1); Host.Step(); Scena.Tocca(0, -1, -2); Host.Step();
         Assert.True(z.ditaObj[0].GetChild(0).position.z < d.z); // deeper each stroke
         Host.Lift(0); Host.Step();
         Scena.Tocca(0, 3, -5); Host.Step(); Host.Lift(0); Host.Step(); // on the rake: no trail
@@ -54,6 +54,9 @@ public class ZenGardenTest
         Host.StepSeconds(1.1f);
         Assert.Equal(-12f, z.ondaTrans.position.y, 3);
         Assert.Equal(0f, z.onda.color.a + z.sassi[0].color.a, 3);
+        Scena.Tocca(0, 0, 0); Host.Step(); Scena.Tocca(1, 1, 0); Host.Step();
+        Host.Lift(0); Host.Step(); Host.Lift(1); Host.Step(); // the first finger lifts first
+        Assert.True(z.ditaObj[1].childCount == 0 && z.transform.childCount == 4);
     }
 
     [Fact]

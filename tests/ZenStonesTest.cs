@@ -38,6 +38,6 @@ public class ZenStonesTest
         Assert.True(Mathf.Abs(v.x) <= 2 && Mathf.Abs(v.y) <= 2 && v.z == 0 && v.x != 0);
         Assert.Equal(Vector3.zero, s[1].GetComponent<Rigidbody>().velocity);
         Host.Lift(0); Host.Step(30);
-        Assert.True(s[1].transform.position.y < 2 && z.pietreMesse == 2 && !s[2].activeSelf);
+        Assert.True(s[1].transform.position.y < 2 && z.pietreMesse == 3 && s[2].activeSelf);
     }
 }

@@ -1,4 +1,4 @@
-// Replacement of LeanTween (tweening plugin), written from the calls src/ makes: move, moveX/Y/Z, moveLocalX/Y, rotateX, rotateLocal, scale, scaleY, alpha, value, cancel, pause, isTweening; LTDescr.setEase, setOnComplete.
+// Replacement of LeanTween (tweening plugin), written from the calls src/ makes: move, moveX/Y/Z, moveLocalX/Y, rotateX, rotateLocal, scale, scaleY, alpha, value, cancel, pause, resume, isTweening; LTDescr.setEase, setOnComplete.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -214,6 +214,12 @@ public static class LeanTween
     {
         foreach (LTDescr t in Tweens(false))
             if (t.target == go) t.paused = true;
+    }
+
+    public static void resume(GameObject go)
+    {
+        foreach (LTDescr t in Tweens(false))
+            if (t.target == go) t.paused = false;
     }
 
     public static bool isTweening(GameObject go)
