@@ -42,6 +42,9 @@ public class Pinball : MonoBehaviour {
 
     public bool toccoSx = false;
     public bool toccoDx = false;
+    // Finger that raised each flipper, so it is that flipper that drops when the finger lifts.
+    private int ditoSx = -1;
+    private int ditoDx = -1;
 
     private void Start()
     {
@@ -69,8 +72,10 @@ public class Pinball : MonoBehaviour {
                     //controllo se dx o sx
                     if(tocco.position.x / Screen.width > 0.5f){
                         toccoDx = true;
+                        ditoDx = tocco.fingerId;
                     }else{
                         toccoSx = true;
+                        ditoSx = tocco.fingerId;
                     }
 
                     PlaySuonoBraccio();
@@ -78,12 +83,14 @@ public class Pinball : MonoBehaviour {
 
                 if(tocco.phase == TouchPhase.Ended){
 
-                    // Side is judged again from where the finger lifts, so the flag cleared is the
-                    // one for the release point, not the press point.
-                    if(tocco.position.x / Screen.width > 0.5f){
+                    // The flag cleared is the one for the press point, wherever the finger lifts.
+                    if(tocco.fingerId == ditoDx){
                         toccoDx = false;
-                    }else{
+                        ditoDx = -1;
+                    }
+                    if(tocco.fingerId == ditoSx){
                         toccoSx = false;
+                        ditoSx = -1;
                     }
 
                     PlaySuonoBraccio();
