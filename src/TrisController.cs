@@ -46,7 +46,7 @@ public class TrisController : MonoBehaviour
         //qua controlla quale ha premuto e modifica il valore nella matrice al valore giusto
         if (tuoTurno && matrice[val] == 0)
         {
-            Singleton<Controller>.Instance.Vibra(7L);
+            Singleton<Controller>.Instance.Vibra(7);
             Compari(1, val);
             ControllaSeVinto();
         }
@@ -233,115 +233,115 @@ public class TrisController : MonoBehaviour
     /// </summary>
     public void ControllaSeVinto()
     {
-        int controConFactyser = -1;
-        int chiIlParamo = 0;
+        int lineaVincente = -1;
+        int vincitore = 0;
 
         if (matrice[0] == 1 && matrice[1] == 1 && matrice[2] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 0;
+            vincitore = 1;
+            lineaVincente = 0;
         }
 
         if (matrice[3] == 1 && matrice[4] == 1 && matrice[5] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 1;
+            vincitore = 1;
+            lineaVincente = 1;
         }
 
         if (matrice[6] == 1 && matrice[7] == 1 && matrice[8] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 2;
+            vincitore = 1;
+            lineaVincente = 2;
         }
 
         if (matrice[0] == 1 && matrice[3] == 1 && matrice[6] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 3;
+            vincitore = 1;
+            lineaVincente = 3;
         }
 
         if (matrice[1] == 1 && matrice[4] == 1 && matrice[7] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 4;
+            vincitore = 1;
+            lineaVincente = 4;
         }
 
         if (matrice[2] == 1 && matrice[5] == 1 && matrice[8] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 5;
+            vincitore = 1;
+            lineaVincente = 5;
         }
 
         if (matrice[0] == 1 && matrice[4] == 1 && matrice[8] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 6;
+            vincitore = 1;
+            lineaVincente = 6;
         }
 
         if (matrice[2] == 1 && matrice[4] == 1 && matrice[6] == 1)
         {
-            chiIlParamo = 1;
-            controConFactyser = 7;
+            vincitore = 1;
+            lineaVincente = 7;
         }
 
         if (matrice[0] == 2 && matrice[1] == 2 && matrice[2] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 0;
+            vincitore = 2;
+            lineaVincente = 0;
         }
 
         if (matrice[3] == 2 && matrice[4] == 2 && matrice[5] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 1;
+            vincitore = 2;
+            lineaVincente = 1;
         }
 
         if (matrice[6] == 2 && matrice[7] == 2 && matrice[8] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 2;
+            vincitore = 2;
+            lineaVincente = 2;
         }
 
         if (matrice[0] == 2 && matrice[3] == 2 && matrice[6] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 3;
+            vincitore = 2;
+            lineaVincente = 3;
         }
 
         if (matrice[1] == 2 && matrice[4] == 2 && matrice[7] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 4;
+            vincitore = 2;
+            lineaVincente = 4;
         }
 
         if (matrice[2] == 2 && matrice[5] == 2 && matrice[8] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 5;
+            vincitore = 2;
+            lineaVincente = 5;
         }
 
         if (matrice[0] == 2 && matrice[4] == 2 && matrice[8] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 6;
+            vincitore = 2;
+            lineaVincente = 6;
         }
 
         if (matrice[2] == 2 && matrice[4] == 2 && matrice[6] == 2)
         {
-            chiIlParamo = 2;
-            controConFactyser = 7;
+            vincitore = 2;
+            lineaVincente = 7;
         }
 
-        if (controConFactyser >= 0)
+        if (lineaVincente >= 0)
         {
             // The line takes the winner's colour at zero alpha and fades in over 0.8 seconds. The
             // board is cleared only when that fade completes.
-            lineeVittoria[controConFactyser].GetComponent<Image>().color = new Color(colori[chiIlParamo].r, colori[chiIlParamo].g, colori[chiIlParamo].b, 0f);
-            lineeVittoria[controConFactyser].SetActive(true);
-            LeanTween.alpha(lineeVittoria[controConFactyser].GetComponent<RectTransform>(), 1f, 0.8f).setOnComplete(Ripeti);
+            lineeVittoria[lineaVincente].GetComponent<Image>().color = new Color(colori[vincitore].r, colori[vincitore].g, colori[vincitore].b, 0f);
+            lineeVittoria[lineaVincente].SetActive(true);
+            LeanTween.alpha(lineeVittoria[lineaVincente].GetComponent<RectTransform>(), 1f, 0.8f).setOnComplete(Ripeti);
 
-            if (chiIlParamo == 1) Singleton<GestoreSuoni>.Instance.Play(suoni[0], 1f, 0.0f, 1f, 1, false);
-            if (chiIlParamo == 2) Singleton<GestoreSuoni>.Instance.Play(suoni[2], 1f, 0.0f, 1f, 1, false);
+            if (vincitore == 1) Singleton<GestoreSuoni>.Instance.Play(suoni[0], 1f, 0.0f, 1f, 1, false);
+            if (vincitore == 2) Singleton<GestoreSuoni>.Instance.Play(suoni[2], 1f, 0.0f, 1f, 1, false);
 
             // This blocks clicks, and stops TuoTurno and SuoTurno from passing the turn, while the
             // line fades in.
