@@ -101,11 +101,11 @@ public class Acquario : MonoBehaviour
 
         if (inputGiu)
         {
-            Ray ray2d = teleCamera.ScreenPointToRay(inputPosition);
+            Ray ray = teleCamera.ScreenPointToRay(inputPosition);
             RaycastHit hit;
 
             // The glass layer is tested first, so food starts only when the ray misses the glass.
-            if (Physics.Raycast(ray2d, out hit, 100f, layerMaskVetro))
+            if (Physics.Raycast(ray, out hit, 100f, layerMaskVetro))
             {
                 Singleton<Controller>.Instance.Vibra(7);
                 Singleton<GestoreSuoni>.Instance.Play(suonoTap, 1, 0.15f, 1, 0, false);
@@ -123,7 +123,7 @@ public class Acquario : MonoBehaviour
                     }
                 }
             }
-            else if (Physics.Raycast(ray2d, out hit, 100f, layerMaskCibo))
+            else if (Physics.Raycast(ray, out hit, 100f, layerMaskCibo))
             {
                 isFeeding = true;
                 ciboParticle.Play();

@@ -22,8 +22,8 @@ public class Bilancia : MonoBehaviour
             {
                 Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
                 Vector2 touchPos = new Vector2(wp.x, wp.y);
-                Touch primo = Input.GetTouch(i);
-                if (primo.phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Ended)
+                Touch tocco = Input.GetTouch(i);
+                if (tocco.phase == TouchPhase.Began || Input.GetTouch(i).phase == TouchPhase.Ended)
                     if (myCollider2D == Physics2D.OverlapPoint(touchPos))
                     {
                         Controller.Instance.Vibra(5);

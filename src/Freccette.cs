@@ -85,10 +85,10 @@ public class Freccette : MonoBehaviour
         if (inputGiu)
         {
             Ray raggio = teleCamera.ScreenPointToRay(inputPosition);
-            RaycastHit toccato;
+            RaycastHit hit;
 
             // A swipe starts only from a touch that hits the layerMask area within 100 units.
-            if(Physics.Raycast(raggio,out toccato, 100, layerMask))
+            if(Physics.Raycast(raggio,out hit, 100, layerMask))
             {
                 // Fa un ray per vedere se hai toccato l'area di lancio, se lo hai toccato allora fa il resto del codice
 

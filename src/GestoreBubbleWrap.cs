@@ -36,11 +36,11 @@ public class GestoreBubbleWrap : MonoBehaviour
 		bolleImballaggio = new BollaImballaggio[bolleDaGenerare];
 		int i = 0;
 		for (int j = 0; j < xRighe; j++) {
-			int limiteI = yColonne;
+			int limiteColonne = yColonne;
 			if (j % 2 != 0) {
-				limiteI--;
+				limiteColonne--;
 			}
-			for (int k = 0; k < limiteI; k++) {
+			for (int k = 0; k < limiteColonne; k++) {
 				CreaBolla (i, j, k);
 				i++;
 			}

@@ -21,12 +21,12 @@ public class MirrorPaint : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int touch = Input.touchCount;
+        int numeroTocchi = Input.touchCount;
         // Touches beyond tocchiMassimi are not read.
-        if(touch > tocchiMassimi){
-            touch = tocchiMassimi;
+        if(numeroTocchi > tocchiMassimi){
+            numeroTocchi = tocchiMassimi;
         }
-        for (int i = 0; i < touch; i++)
+        for (int i = 0; i < numeroTocchi; i++)
         {
             
         Touch tocco = Input.GetTouch(i);

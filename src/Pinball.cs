@@ -262,11 +262,11 @@ public class Pinball : MonoBehaviour {
 
     public void SpawnaObiettivo(){
 
-        var subentrato = indiceObiettivo;
+        var indicePrecedente = indiceObiettivo;
 
         // Redraws until the index changes, so the target never stays in place; needs at least two
         // positions.
-        while(indiceObiettivo  == subentrato){
+        while(indiceObiettivo  == indicePrecedente){
             indiceObiettivo = UnityEngine.Random.Range(0,posizioniObiettivo.Length);
         }
 

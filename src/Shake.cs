@@ -21,11 +21,11 @@ public class Shake : MonoBehaviour {
 			rigid = myRigid;
 		}
 
-		public void SetRigidbody (GameObject[] myRigid) {
-			rigid = new Rigidbody[myRigid.Length];
-			for (int i = 0; i < myRigid.Length; i++) {
+		public void SetRigidbody (GameObject[] oggetti) {
+			rigid = new Rigidbody[oggetti.Length];
+			for (int i = 0; i < oggetti.Length; i++) {
 				// Every object needs a Rigidbody, or Scuoti meets a null entry.
-				rigid[i] = myRigid[i].GetComponent<Rigidbody>();
+				rigid[i] = oggetti[i].GetComponent<Rigidbody>();
 			}
 		}
 }

@@ -41,13 +41,13 @@ public class Spinner : MonoBehaviour
     {
         if (Input.touchCount == 1)
         {
-            Touch t_0 = Input.GetTouch(0);
+            Touch tocco = Input.GetTouch(0);
             // Began and Ended are recomputed every frame from the single touch, so each flag lasts
             // exactly one frame.
-            inputGiu = t_0.phase == TouchPhase.Began ? true : false;
+            inputGiu = tocco.phase == TouchPhase.Began;
             inputOn = true;
-            inputSu = t_0.phase == TouchPhase.Ended ? true : false;
-            inputPosition = new Vector3(t_0.position.x, t_0.position.y, 0);
+            inputSu = tocco.phase == TouchPhase.Ended;
+            inputPosition = new Vector3(tocco.position.x, tocco.position.y, 0);
         }
         else
         {

@@ -190,12 +190,12 @@ public class StretchBall : MonoBehaviour
             // maxVelocita, aimed from the touch back through the centre.
             if (toccoOn_0 && allungamento > 0.5)
             {
-                float f = allungamento * 30;
-                if (f > maxVelocita)
+                float velocita = allungamento * 30;
+                if (velocita > maxVelocita)
                 {
-                    f = maxVelocita;
+                    velocita = maxVelocita;
                 }
-                pallaContainerRigid.velocity = (centro.position - posizioneTocco1).normalized * f;
+                pallaContainerRigid.velocity = (centro.position - posizioneTocco1).normalized * velocita;
                 isFliyng = true;
                 timerRitorno = maxTimerRitorno;
                 allungamento = 0;
@@ -211,12 +211,12 @@ public class StretchBall : MonoBehaviour
 
             if (toccoOn_1 && allungamento > 0.5)
             {
-                float f = allungamento * 30;
-                if (f > maxVelocita)
+                float velocita = allungamento * 30;
+                if (velocita > maxVelocita)
                 {
-                    f = maxVelocita;
+                    velocita = maxVelocita;
                 }
-                pallaContainerRigid.velocity = (centro.position - posizioneTocco2).normalized * f;
+                pallaContainerRigid.velocity = (centro.position - posizioneTocco2).normalized * velocita;
                 isFliyng = true;
                 timerRitorno = maxTimerRitorno;
                 allungamento = 0;

@@ -16,9 +16,9 @@ public class SuonoOnCollision : MonoBehaviour
         if (force.magnitude > sogliaRumore)
         {
             // Volume argument scales with impact speed, e.g. 10 units/s gives 2.
-            float f = collision.relativeVelocity.magnitude / 5;
+            float volume = collision.relativeVelocity.magnitude / 5;
             // Integer Random.Range(0, 1) always returns 0.
-            Singleton<GestoreSuoni>.Instance.Play(suoni[Random.Range(0, suoni.Length)], 1, randomPitch, f, Random.Range(0, 1), false);
+            Singleton<GestoreSuoni>.Instance.Play(suoni[Random.Range(0, suoni.Length)], 1, randomPitch, volume, Random.Range(0, 1), false);
 
             // A vibration value of 0 disables the vibration.
             if (vibrazione != 0)
