@@ -97,7 +97,7 @@ public class Bottone : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IP
         if (icona) LeanTween.scale(icona, new Vector3(0.9f, 0.9f, 0.9f), 0.07f);
 
         if (suonoPremuto) Singleton<GestoreSuoni>.Instance.Play(suonoPremuto, 1.0f, randomPitchPremuto, 1.0f, 0, false);
-        Singleton<Controller>.Instance.Vibra(20L);
+        Singleton<Controller>.Instance.Vibra(20);
     }
 
     //Funzione di rilascio del pulsante: suona il suono di rilascio ed esegue l'animazione di rilascio del pulsante

@@ -95,8 +95,8 @@ public class Libro : MonoBehaviour
 
         // The left stack moves between posSopra and posSotto as reading goes on, and the right
         // stack goes the opposite way.
-        sottoSX.anchoredPosition = new Vector2(sottoSX.anchoredPosition.x, Mathf.Lerp(posSopra.anchoredPosition.y, posSotto.anchoredPosition.y, (float)book.currentPage / (float)book.bookPages.Length));
-        sottoDX.anchoredPosition = new Vector2(sottoDX.anchoredPosition.x, Mathf.Lerp(posSotto.anchoredPosition.y, posSopra.anchoredPosition.y, (float)book.currentPage / (float)book.bookPages.Length));
+        sottoSX.anchoredPosition = new Vector2(sottoSX.anchoredPosition.x, Mathf.Lerp(posSopra.anchoredPosition.y, posSotto.anchoredPosition.y, (float)book.currentPage / book.bookPages.Length));
+        sottoDX.anchoredPosition = new Vector2(sottoDX.anchoredPosition.x, Mathf.Lerp(posSotto.anchoredPosition.y, posSopra.anchoredPosition.y, (float)book.currentPage / book.bookPages.Length));
     }
 
 }

@@ -74,7 +74,7 @@ public class MagicBall : MonoBehaviour
 
         timerShaking -= Time.deltaTime;
         isShaking = timerShaking >= 0f;
-        if (!isShaking && hasShaked && hasShaked)
+        if (!isShaking && hasShaked)
         {
             Debug.Log("StopShaking");
             LeanTween.move(telecamera.gameObject, Vector3.zero, 1f);

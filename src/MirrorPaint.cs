@@ -30,7 +30,7 @@ public class MirrorPaint : MonoBehaviour
         {
             
         Touch tocco = Input.GetTouch(i);
-        Ray ray = teleCamera.ScreenPointToRay((Vector3)tocco.position);
+        Ray ray = teleCamera.ScreenPointToRay(tocco.position);
         RaycastHit hit;
         // Touches that miss the layerMask surface within 20 units are skipped, including their
         // Began and Moved phases.

@@ -93,7 +93,7 @@ public class Sequin : MonoBehaviour {
 			for (float y = angoloAltoSx.position.y; y> angoloBassoDx.position.y; y -= gapTraRighe ) {
 				for (float x =  angoloAltoSx.position.x; x < angoloBassoDx.position.x; x +=  distanzaTraFili + raggioSequin) {
 					// Odd rows shift right by raggioSequin so they interleave with the row above.
-					listaSequin [nSequin] = Instantiate (prefabSequin, new Vector3 ((x + (dispari % 2 != 0 ? raggioSequin : 0)), y, containerSequin.position.z + dispari*0.01f), direzioneOrientatoInAlto.rotation) as GameObject;
+					listaSequin [nSequin] = Instantiate (prefabSequin, new Vector3 ((x + (dispari % 2 != 0 ? raggioSequin : 0)), y, containerSequin.position.z + dispari*0.01f), direzioneOrientatoInAlto.rotation);
 					Transform ss = listaSequin [nSequin].transform;
 					ss.SetParent (containerSequin);
 					ss.position = new Vector3 (ss.position.x, ss.position.y, CoordinataZ (ss));
@@ -134,7 +134,7 @@ public class Sequin : MonoBehaviour {
 				// Flips set vibra but never restart the timer, so a burst of flips gives one
 				// pulse, at most one per sogliaVibra.
 				if (timerVibra > sogliaVibra) {
-					Singleton<Controller>.Instance.Vibra (8L);
+					Singleton<Controller>.Instance.Vibra (8);
 					vibra = false;
 					timerVibra = 0;
 				}

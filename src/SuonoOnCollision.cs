@@ -12,8 +12,7 @@ public class SuonoOnCollision : MonoBehaviour
     public long vibrazione = 3;
     private void OnCollisionEnter(Collision collision)
     {
-        Vector3 force = collision.relativeVelocity;
-        if (force.magnitude > sogliaRumore)
+        if (collision.relativeVelocity.magnitude > sogliaRumore)
         {
             // Volume argument scales with impact speed, e.g. 10 units/s gives 2.
             float volume = collision.relativeVelocity.magnitude / 5;

@@ -106,9 +106,7 @@ public class TagliaErba : MonoBehaviour
         {
             return;
         }
-        Vector3 posizione = tocco.posizioneWorld;
-
-        cesoie.position = posizione;
+        cesoie.position = tocco.posizioneWorld;
 
         for (int i = 0; i < ruote.Length; i++)
         {

@@ -83,8 +83,7 @@ public class Zipper : MonoBehaviour {
         }
 		CambiaRange();
         RitornaPirulino();
-        Vector3 v = pirulino.position;
-        if (v.y < limiteGiu.position.y)
+        if (pirulino.position.y < limiteGiu.position.y)
         {
             FineCerniera();
         }
